@@ -346,6 +346,8 @@ namespace WindowsGame1
         public Game1()
         {
             graphics = new GraphicsDeviceManager(this);
+            graphics.PreferredBackBufferWidth = 800;
+            graphics.PreferredBackBufferHeight = 600;
             content = new ContentManager(Services);
             system = new ParticleSystem(this);
 
@@ -474,16 +476,15 @@ namespace WindowsGame1
             }
         }
 
-        protected override void LoadGraphicsContent(bool loadAllContent)
+        protected override void LoadContent()
         {
         }
 
-        protected override void UnloadGraphicsContent(bool unloadAllContent)
+        protected override void UnloadContent()
         {
-            if (unloadAllContent)
-            {
-                content.Unload();
-            }
+            content.Unload();
+            Sound.Shutdown();
+            tw.Close();
         }
 
         /// <summary>
@@ -1332,7 +1333,7 @@ namespace WindowsGame1
         {
             Sound.Update();
             fireOrderBox = new BoundingBox(new Vector3(568, 414, 0), new Vector3(665, 449, 0));
-            float elapsed = (150 * gameTime.ElapsedRealTime.Milliseconds) / (1000f);
+            float elapsed = (150 * gameTime.ElapsedGameTime.Milliseconds) / (1000f);
             float move = lineSpeed * elapsed;
 
             fireRectPosY = 410 + moveFBoxY;
@@ -3701,7 +3702,7 @@ namespace WindowsGame1
         /// </summary>
         private void lineMovement(GameTime gameTime)
         {
-            float elapsed = (150 * gameTime.ElapsedRealTime.Milliseconds) / (1000f);
+            float elapsed = (150 * gameTime.ElapsedGameTime.Milliseconds) / (1000f);
             float move = lineSpeed * elapsed;
             lineUpPosX = 150 + moveLineX;
             lineUpPosY = 449;

@@ -1,4 +1,3 @@
-using BunnyArrayser;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework;
 
