@@ -506,10 +506,15 @@ namespace WindowsGame1
 
             if (keyboardState.IsKeyDown(Keys.F1) && slowInput)
             {
-                // F1 skips to the next level with a fresh bunny set.
+                // F1 skips to the next level with a fresh bunny set. Past level 5 it shows the
+                // final score screen, as level 5 does once its third set is cleared.
                 level++;
                 reset();
-                if (level > 5) endGame();
+                if (level > 5)
+                {
+                    level = 5;
+                    loopRun = 3;
+                }
                 slowInput = false;
             }
 
@@ -1522,7 +1527,7 @@ namespace WindowsGame1
                         tw.WriteLine("\n");
                         tw.WriteLine("***************************User RESET!***************************");
                         initialWrite = false;
-                        activityTime.Reset();
+                        activityTime.Restart();
                         
                         
                     }
@@ -1533,7 +1538,7 @@ namespace WindowsGame1
                         tw.WriteLine("\n");
                         tw.WriteLine("***************************User RESET!***************************");
                         initialWrite = false;
-                        activityTime.Reset();
+                        activityTime.Restart();
                     }
                     sets = 3;
                     time3.Reset();
@@ -1549,6 +1554,7 @@ namespace WindowsGame1
                 resetRun = false;
                 Sound.Play("QUICKCL");
                 ammoAvailable = numEnemies;
+                enemyCount = numEnemies;
                 numResets++;
 
                 if (level < 5)
@@ -1586,11 +1592,11 @@ namespace WindowsGame1
                     imovePossible = true;
                     loopAmmo = 2;
 
-                    tw.WriteLine("***************************User Reload!***************************");
                     shots = 0;
                   
                     
                 }
+                tw.WriteLine("***************************User Reload!***************************");
 
                 time3.Reset();
                 imovePossible = true;
@@ -1622,6 +1628,7 @@ namespace WindowsGame1
                     // Same refill as the reset menu's Reload, shown after running out of ammo.
                     Sound.Play("QUICKCL");
                     ammoAvailable = numEnemies;
+                    enemyCount = numEnemies;
                     numResets++;
 
                     if (level < 5)
@@ -1768,7 +1775,7 @@ namespace WindowsGame1
             // bunnyY back to 0 each frame, so only the column reroll lasts there.
             if (level == 1 || level == 3)
             {
-                for (int idx = 1; idx <= numEnemies; idx++)
+                for (int idx = 1; idx < numEnemies; idx++)
                 {
                     for (int x = 0; x < idx; x++)
                     {
@@ -1838,6 +1845,7 @@ namespace WindowsGame1
                 numEnemies = 5;
                 ammoAvailable = 10;
                 loopAmmo = 10;
+                enemyCount = numEnemies;
                 for (int i = 0; i < numEnemies; i++)
                 {
                     bunnyX[i] = X.Next(10);
@@ -1914,6 +1922,7 @@ namespace WindowsGame1
                 // Clashing cells are rerolled in drawBunnies.
                 numEnemies = 10;
                 ammoAvailable = numEnemies + 2;
+                enemyCount = numEnemies;
                 for (int i = 0; i < numEnemies; i++)
                 {
                     bunnyX[i] = X.Next(10);
@@ -2375,8 +2384,8 @@ namespace WindowsGame1
             if (level == 1 || level == 3)
             {
                 // A shot counts as correct when it changed the remaining count since the last
-                // logged shot. enemyCount holds that previous count; it starts at 5, matching
-                // level 1's five bunnies.
+                // logged shot. enemyCount holds that previous count; it is set to the set's count
+                // whenever a set starts or is refilled.
                 if (enemyDisplay == enemyCount)
                 {
                     correct = false;
@@ -2545,8 +2554,10 @@ namespace WindowsGame1
             {
                 bunnyHit[i] = 0;
             }
-            // bunnyDeclare writes from index bunny, so bunny must be 0 before the call below.
+            // bunnyDeclare writes from index bunny and adds to enemies, so both must be 0 before
+            // the call below.
             bunny = 0;
+            enemies = 0;
             bunnyError = false;
             ammoError = false;
             
@@ -2939,21 +2950,21 @@ namespace WindowsGame1
         private void instructions()
         {
            
-           // imovePossible works inverted: true clears movePossible (dials and Fire locked), false
-           // sets it. A fire in progress forces it to false. The levelNinstr calls below set it
-           // for the next frame, since this mapping has already run.
+           // imovePossible true sets movePossible (dials and Fire free), false clears it (locked).
+           // A fire in progress forces it to false. The levelNinstr calls below set it for the
+           // next frame, since this mapping has already run.
            if(fireOrdered)
             {
                 imovePossible = false;
             }
            if (imovePossible)
             {
-                movePossible = false;
+                movePossible = true;
 
             }
            if (!imovePossible)
             {
-                movePossible = true;
+                movePossible = false;
 
             }
             if (ammoError)
@@ -3020,24 +3031,27 @@ namespace WindowsGame1
                 levelTime.Start();
                 activityTime.Start();
                 activity = "Write code to fill the following elements of this array with '1'";
+                // The extremes of the current layout give the size it needs, by drawBunnies' rule.
+                maxXbunny = 0;
+                minXbunny = 10;
                 for (int a = 0; a < numEnemies; a++)
                 {
                     if (bunnyX[a] >= maxXbunny)
                     {
                         maxXbunny = bunnyX[a];
                     }
-                    else if (bunnyX[a] < minXbunny)
+                    if (bunnyX[a] < minXbunny)
                     {
                         minXbunny = bunnyX[a];
                     }
                 }
                 if (maxXbunny - 4 >= 5 - minXbunny)
                 {
-                    bunnyHint = (10 - (2 * minXbunny));
+                    bunnyHint = (maxXbunny - 4) * 2;
                 }
                 else if (maxXbunny - 4 < 5 - minXbunny)
                 {
-                    bunnyHint = (maxXbunny - 4) * 2;
+                    bunnyHint = (10 - (2 * minXbunny));
                 }
 
                 
@@ -3957,6 +3971,11 @@ namespace WindowsGame1
                 {
                     stage0Start = xStart;
                     stage0increase = xIncrease;
+                    // Sets not yet played keep Initialize's seeds, so they never match.
+                    stage1Start = 8;
+                    stage1increase = 8;
+                    stage2Start = 7;
+                    stage2increase = 7;
                 }
 
              if (enemyDisplay == 0)
@@ -4525,7 +4544,6 @@ namespace WindowsGame1
                     }
                     time5.Reset();
                     cueHandleLoop = false;
-                    enemyCount = 0;
                     initialWrite = false;
                     sets = 3;
                     shots = 0;
