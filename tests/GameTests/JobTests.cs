@@ -15,21 +15,21 @@ namespace GameTests
     public class JobTests
     {
         // Hit boxes of the 800 x 600 window.
-        const int FireX = 300, FireY = 460, ResetX = 300, ResetY = 495;
-        const int SizeX = 584, SizeY = 471, SizeRowX = 534;
-        const int IndexX = 584, IndexY = 516, IndexRowX = 534;
-        const int ColumnY = 539, RowY = 506, StartX = 495, MaxX = 585, RowStartX = 475, RowMaxX = 575, StepX = 675;
+        internal const int FireX = 300, FireY = 460, ResetX = 300, ResetY = 495;
+        internal const int SizeX = 584, SizeY = 471, SizeRowX = 534;
+        internal const int IndexX = 584, IndexY = 516, IndexRowX = 534;
+        internal const int ColumnY = 539, RowY = 506, StartX = 495, MaxX = 585, RowStartX = 475, RowMaxX = 575, StepX = 675;
 
         // Level 1 from step 4: the array sized to cover every bunny, then to 10 at step 5, so an
         // index is a layout column.
-        static void SizeLevel1(Play p)
+        internal static void SizeLevel1(Play p)
         {
             p.Dial(SizeX, SizeY, "array_maxX", 10);
             p.GoOn();
             Assert.True(p.Dial(SizeX, SizeY, "array_maxX", 10));
         }
 
-        static void Shoot(Play p, int column, int row = 0)
+        internal static void Shoot(Play p, int column, int row = 0)
         {
             Assert.True(p.Dial(IndexX, IndexY, "targetPosX", column));
             Assert.True(p.Dial(IndexRowX, IndexY, "targetPosY", row));
@@ -38,13 +38,40 @@ namespace GameTests
             p.Frame(0, 0, false);
         }
 
-        static int EmptyColumn(Play p)
+        internal static int EmptyColumn(Play p)
         {
             return Enumerable.Range(0, 10).First(c => !p.Ints("bunnyX").Take(p["numEnemies"]).Contains(c));
         }
 
+        // Level 2's panel from step 1 to step 7, where every loop dial is free.
+        internal static void Level2Step7(Play p)
+        {
+            p.OpenPanel();
+            for (int step = 1; step < 6; step++)
+            {
+                p.GoOn();
+            }
+            // Step 6 frees the maximum until it passes the last bunny.
+            p.Dial(MaxX, ColumnY, "loopXmax", 10);
+            Assert.True(p["loopXmax"] > p["maxXbunny"]);
+            p.GoOn();
+        }
+
+        // Takes the Reset menu's Reset until the new set fits.
+        internal static void ResetUntil(Play p, Func<bool> fits)
+        {
+            for (int i = 0; i < 200 && !fits(); i++)
+            {
+                p.Click(ResetX, ResetY);
+                p.OpenPanel();
+                p.Click(514, p["fireRectPosY"] + 157);
+                p.Frame(0, 0, false);
+            }
+            Assert.True(fits());
+        }
+
         // Sets the loop dials and fires; waits until the run ends.
-        static void Loop(Play p, int start, int max, int step, int rowStart = 0, int rowMax = 1, int rowStep = 1)
+        internal static void Loop(Play p, int start, int max, int step, int rowStart = 0, int rowMax = 1, int rowStep = 1)
         {
             Assert.True(p.Dial(MaxX, ColumnY, "loopXmax", max));
             Assert.True(p.Dial(StartX, ColumnY, "loopIndex", start));
@@ -117,16 +144,8 @@ namespace GameTests
             {
                 p.SkipTo(2);
                 p.Wait(1100);
-                p.OpenPanel();
-                for (int step = 1; step < 6; step++)
-                {
-                    p.GoOn();
-                }
-                Assert.Equal(6, p["instructionSequence"]);
-                // Step 6 frees the maximum until it passes the last bunny; step 7 frees the rest.
-                p.Dial(MaxX, ColumnY, "loopXmax", 10);
-                Assert.True(p["loopXmax"] > p["maxXbunny"]);
-                p.GoOn();
+                Level2Step7(p);
+                Assert.Equal(7, p["instructionSequence"]);
                 int bunnies = p["numEnemies"];
                 Loop(p, p["xStart"], 10, p["xIncrease"]);
                 Assert.Equal(0, p["enemyDisplay"]);
@@ -177,15 +196,9 @@ namespace GameTests
                 p.SkipTo(5);
                 p.Wait(1100);
                 p.OpenPanel();
-                p.GoOn();
                 // A set with no shared cell is reset until one has a strong bunny.
-                while (!p.Ints("bunnyHit").Contains(2))
-                {
-                    p.Click(ResetX, ResetY);
-                    p.OpenPanel();
-                    p.Click(514, p["fireRectPosY"] + 157);
-                    p.GoOn();
-                }
+                ResetUntil(p, () => p.Ints("bunnyHit").Contains(2));
+                p.GoOn();
                 int strong = Array.IndexOf(p.Ints("bunnyHit"), 2);
                 int x = p.Ints("bunnyX")[strong], y = p.Ints("bunnyY")[strong];
                 Loop(p, x, x + 1, 1, y, y + 1, 1);
