@@ -21,12 +21,6 @@ namespace MercuryParticleEngine.Modifiers
         public virtual void Process(Particle particle, float age)
         {
         }
-
-        // This particle's middle position, moved by its share of the variation.
-        protected static float Middle(float middlePosition, byte variation, Particle particle)
-        {
-            return MathHelper.Clamp(middlePosition + (particle.Seed - 0.5f) * variation / 255f, 0.001f, 0.999f);
-        }
     }
 
     // Triggers its emitter every period of game time.
@@ -52,31 +46,8 @@ namespace MercuryParticleEngine.Modifiers
         }
     }
 
-    public class Opacity3Modifier : Modifier
-    {
-        float initial;
-        float middle;
-        float middlePosition;
-        float final;
-        byte variation;
-
-        public Opacity3Modifier(float initial, float middle, float middlePosition, float final, byte variation)
-        {
-            this.initial = initial;
-            this.middle = middle;
-            this.middlePosition = middlePosition;
-            this.final = final;
-            this.variation = variation;
-        }
-
-        public override void Process(Particle particle, float age)
-        {
-            float m = Middle(middlePosition, variation, particle);
-            particle.Opacity = age < m ? MathHelper.Lerp(initial, middle, age / m) : MathHelper.Lerp(middle, final, (age - m) / (1 - m));
-        }
-    }
-
-    public class Color3Modifier : Modifier
+    // A value that runs from initial through middle to final over each particle's life.
+    public abstract class ThreeValueModifier : Modifier
     {
         Vector3 initial;
         Vector3 middle;
@@ -84,7 +55,7 @@ namespace MercuryParticleEngine.Modifiers
         Vector3 final;
         byte variation;
 
-        public Color3Modifier(Vector3 initial, Vector3 middle, float middlePosition, Vector3 final, byte variation)
+        protected ThreeValueModifier(Vector3 initial, Vector3 middle, float middlePosition, Vector3 final, byte variation)
         {
             this.initial = initial;
             this.middle = middle;
@@ -93,10 +64,36 @@ namespace MercuryParticleEngine.Modifiers
             this.variation = variation;
         }
 
+        protected Vector3 ValueAt(Particle particle, float age)
+        {
+            float m = MathHelper.Clamp(middlePosition + (particle.Seed - 0.5f) * variation / 255f, 0.001f, 0.999f);
+            return age < m ? Vector3.Lerp(initial, middle, age / m) : Vector3.Lerp(middle, final, (age - m) / (1 - m));
+        }
+    }
+
+    public class Opacity3Modifier : ThreeValueModifier
+    {
+        public Opacity3Modifier(float initial, float middle, float middlePosition, float final, byte variation)
+            : base(new Vector3(initial), new Vector3(middle), middlePosition, new Vector3(final), variation)
+        {
+        }
+
         public override void Process(Particle particle, float age)
         {
-            float m = Middle(middlePosition, variation, particle);
-            particle.Color = age < m ? Vector3.Lerp(initial, middle, age / m) : Vector3.Lerp(middle, final, (age - m) / (1 - m));
+            particle.Opacity = ValueAt(particle, age).X;
+        }
+    }
+
+    public class Color3Modifier : ThreeValueModifier
+    {
+        public Color3Modifier(Vector3 initial, Vector3 middle, float middlePosition, Vector3 final, byte variation)
+            : base(initial, middle, middlePosition, final, variation)
+        {
+        }
+
+        public override void Process(Particle particle, float age)
+        {
+            particle.Color = ValueAt(particle, age);
         }
     }
 
