@@ -70,7 +70,8 @@ namespace GameTests
             Assert.True(fits());
         }
 
-        // Sets the loop dials and fires; waits until the run ends.
+        // Sets the loop dials and fires; waits until the run ends. Each maximum is set before its
+        // start, which must stay below it, and again after, as a start past it drags it along.
         internal static void Loop(Play p, int start, int max, int step, int rowStart = 0, int rowMax = 1, int rowStep = 1)
         {
             Assert.True(p.Dial(MaxX, ColumnY, "loopXmax", max));
