@@ -47,10 +47,7 @@ namespace GameTests
         internal static void Level2Step7(Play p)
         {
             p.OpenPanel();
-            for (int step = 1; step < 6; step++)
-            {
-                p.GoOn();
-            }
+            p.GoOn(5);
             // Step 6 frees the maximum until it passes the last bunny.
             p.Dial(MaxX, ColumnY, "loopXmax", 10);
             Assert.True(p["loopXmax"] > p["maxXbunny"]);
@@ -241,10 +238,7 @@ namespace GameTests
                 Assert.Equal(10, p["ammoAvailable"]);
 
                 p.OpenPanel();
-                for (int step = 1; step < 4; step++)
-                {
-                    p.GoOn();
-                }
+                p.GoOn(3);
                 SizeLevel1(p);
                 for (int i = 0; i < 5; i++)
                 {

@@ -191,11 +191,14 @@ namespace GameTests
         }
 
         // The button's box follows the panel a frame late.
-        public void GoOn()
+        public void GoOn(int times = 1)
         {
-            Frame(0, 0, false);
-            Click(Get<BoundingBox>("GoOnBox"));
-            Frame(0, 0, false);
+            for (int i = 0; i < times; i++)
+            {
+                Frame(0, 0, false);
+                Click(Get<BoundingBox>("GoOnBox"));
+                Frame(0, 0, false);
+            }
         }
 
         public void OpenPanel()
@@ -203,16 +206,19 @@ namespace GameTests
             WaitFor(() => this["fireRectPosY"] <= 125, 3000);
         }
 
-        // Start, then Go On to level 1's step 4 once the panel stops holding step 1.
-        public void StartLevel1()
+        // Start, and level 1's panel open once it stops holding step 1.
+        public void OpenLevel1()
         {
             Click(590, 290);
             Wait(1100);
             OpenPanel();
-            for (int step = 1; step < 4; step++)
-            {
-                GoOn();
-            }
+        }
+
+        // Start, then Go On to level 1's step 4.
+        public void StartLevel1()
+        {
+            OpenLevel1();
+            GoOn(3);
         }
 
         // Skips to the level with F1 from the start screen.

@@ -21,19 +21,14 @@ namespace GameTests
         {
             Play.Run(p =>
             {
-                p.Click(590, 290);
-                p.Wait(1100);
-                p.OpenPanel();
+                p.OpenLevel1();
                 // Column 0 is a place like any other: a bunny there stays.
                 ResetUntil(p, () => Enumerable.Range(0, 10).All(frame =>
                 {
                     p.Frame(0, 0, false);
                     return p.Ints("bunnyX").Take(5).Contains(0);
                 }));
-                for (int step = 1; step < 4; step++)
-                {
-                    p.GoOn();
-                }
+                p.GoOn(3);
                 int needed = p.Ints("bunnyX").Take(5).Max(Needed);
                 Assert.Equal(10, needed);
                 Assert.Contains("Hint: An array size of 10 ", p.Text);
@@ -53,15 +48,10 @@ namespace GameTests
             });
             Play.Run(p =>
             {
-                p.Click(590, 290);
-                p.Wait(1100);
-                p.OpenPanel();
+                p.OpenLevel1();
                 // Without column 0 the need comes from the extremes of the current layout.
                 ResetUntil(p, () => !p.Ints("bunnyX").Take(5).Contains(0) && !p.Ints("bunnyX").Take(5).Contains(9));
-                for (int step = 1; step < 4; step++)
-                {
-                    p.GoOn();
-                }
+                p.GoOn(3);
                 int needed = p.Ints("bunnyX").Take(5).Max(Needed);
                 Assert.Contains("Hint: An array size of " + needed + " ", p.Text);
                 p.Dial(SizeX, SizeY, "array_maxX", needed - 1);
