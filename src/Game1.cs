@@ -506,10 +506,16 @@ namespace WindowsGame1
 
             if (keyboardState.IsKeyDown(Keys.F1) && slowInput)
             {
-                // F1 skips to the next level with a fresh bunny set. Past level 5 it shows the
-                // final score screen, as level 5 does once its third set is cleared.
+                // F1 skips to the next level with a fresh bunny set, at set 1 of 3 with its
+                // instructions, a new log header and its level time from zero, as Continue does.
+                // Past level 5 it shows the final score screen, as level 5 does once its third
+                // set is cleared.
                 level++;
                 reset();
+                loopRun = 0;
+                sets = 3;
+                initialWrite = false;
+                levelTime.Reset();
                 if (level > 5)
                 {
                     level = 5;

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -354,7 +355,27 @@ namespace GameTests
                 p.SkipTo(2);
                 Assert.Equal(p["numEnemies"], p["ammoAvailable"]);
                 Assert.Equal(10, p["array_maxX"]);
-                p.SkipTo(5);
+                // After a cleared set and a logged run on the next, F1 opens the next level at its
+                // first set and intro, and its first run gets a header of its own in the log.
+                p.SkipTo(4);
+                Loop(p, p["xStart"], 10, p["xIncrease"], p["yStart"], 5, p["yIncrease"]);
+                p.Wait(2100);
+                Loop(p, p.Ints("bunnyX")[0], p.Ints("bunnyX")[0] + 1, 1, p.Ints("bunnyY")[0], p.Ints("bunnyY")[0] + 1, 1);
+                Stopwatch sinceF1 = Stopwatch.StartNew();
+                p.F1();
+                Assert.Equal(0, p["loopRun"]);
+                Assert.Equal(1, p["instructionSequence"]);
+                p.Wait(1100);
+                p.OpenPanel();
+                p.GoOn();
+                Loop(p, p.Ints("bunnyX")[0], p.Ints("bunnyX")[0] + 1, 1, p.Ints("bunnyY")[0], p.Ints("bunnyY")[0] + 1, 1);
+                p.Get<TextWriter>("tw").Flush();
+                string log = File.ReadAllText("Logging.txt");
+                string record = log.Substring(log.LastIndexOf("New level or Activity!"));
+                Assert.Contains("Level: 5", record);
+                Assert.Contains("Sets Remaining: 3", record);
+                string levelTime = record.Substring(record.IndexOf("Level Time: ") + 12);
+                Assert.True(TimeSpan.Parse(levelTime.Substring(0, levelTime.IndexOf('\n'))) <= sinceF1.Elapsed);
                 p.F1();
                 p.Wait(100);
                 Assert.Equal(5, p["level"]);
