@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
@@ -84,6 +85,9 @@ namespace GameTests
 
         public void Dispose()
         {
+            // Closed as Quit closes it; an open log's buffer would land in a later game's log
+            // whenever the collector finalizes it.
+            Get<TextWriter>("tw").Dispose();
             Game.Dispose();
         }
 
