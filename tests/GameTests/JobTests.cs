@@ -89,6 +89,13 @@ namespace GameTests
             p.Frame(0, 0, false);
         }
 
+        // A nested loop over the one cell that holds the bunny.
+        internal static void LoopOnBunny(Play p, int bunny)
+        {
+            int x = p.Ints("bunnyX")[bunny], y = p.Ints("bunnyY")[bunny];
+            Loop(p, x, x + 1, 1, y, y + 1, 1);
+        }
+
         static Cue BackgroundMusic()
         {
             return (Cue)typeof(Sound).GetField("BGLoop", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
@@ -199,10 +206,9 @@ namespace GameTests
                 ResetUntil(p, () => p.Ints("bunnyHit").Contains(2));
                 p.GoOn();
                 int strong = Array.IndexOf(p.Ints("bunnyHit"), 2);
-                int x = p.Ints("bunnyX")[strong], y = p.Ints("bunnyY")[strong];
-                Loop(p, x, x + 1, 1, y, y + 1, 1);
+                LoopOnBunny(p, strong);
                 Assert.Equal(0, p.Ints("bunnyHit")[strong]);
-                Loop(p, x, x + 1, 1, y, y + 1, 1);
+                LoopOnBunny(p, strong);
                 Assert.Equal(1, p.Ints("bunnyHit")[strong]);
 
                 bool exited = false;
@@ -360,7 +366,7 @@ namespace GameTests
                 p.SkipTo(4);
                 Loop(p, p["xStart"], 10, p["xIncrease"], p["yStart"], 5, p["yIncrease"]);
                 p.Wait(2100);
-                Loop(p, p.Ints("bunnyX")[0], p.Ints("bunnyX")[0] + 1, 1, p.Ints("bunnyY")[0], p.Ints("bunnyY")[0] + 1, 1);
+                LoopOnBunny(p, 0);
                 Stopwatch sinceF1 = Stopwatch.StartNew();
                 p.F1();
                 Assert.Equal(0, p["loopRun"]);
@@ -368,7 +374,7 @@ namespace GameTests
                 p.Wait(1100);
                 p.OpenPanel();
                 p.GoOn();
-                Loop(p, p.Ints("bunnyX")[0], p.Ints("bunnyX")[0] + 1, 1, p.Ints("bunnyY")[0], p.Ints("bunnyY")[0] + 1, 1);
+                LoopOnBunny(p, 0);
                 p.Get<TextWriter>("tw").Flush();
                 string log = File.ReadAllText("Logging.txt");
                 string record = log.Substring(log.LastIndexOf("New level or Activity!"));
