@@ -1466,15 +1466,15 @@ namespace WindowsGame1
                     time4.Start();
                     // While goOnFlash is set, Go On alternates its image every 750 ms on a 1.5 s
                     // cycle.
-                    if (time4.Elapsed.Milliseconds < 750)
+                    if (time4.Elapsed.TotalMilliseconds < 750)
                     {
                         goOn = goOn1;
                     }
-                    if (time4.Elapsed.Milliseconds > 750)
+                    if (time4.Elapsed.TotalMilliseconds > 750)
                     {
                         goOn = goOn2;
                     }
-                    if (time4.Elapsed.Milliseconds > 1500)
+                    if (time4.Elapsed.TotalMilliseconds > 1500)
                     {
                         time4.Stop();
                         time4.Reset();
