@@ -414,6 +414,16 @@ namespace GameTests
                 Assert.Contains("Correct Shot: False", log);
                 Assert.Contains("Time to complete Game (including Score screen):", log);
             });
+            // Closing the window mid-level, as SDL's close event does, still keeps the last record.
+            Play.Run(p =>
+            {
+                p.StartLevel1();
+                SizeLevel1(p);
+                Shoot(p, EmptyColumn(p));
+                p.Game.Exit();
+                p.Game.RunOneFrame();
+                Assert.Contains("Correct Shot: False", File.ReadAllText("Logging.txt"));
+            });
         }
 
         [Fact]
