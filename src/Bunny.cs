@@ -26,9 +26,9 @@ namespace WindowsGame1
             bunnyY=y;
             bunnyHit=0;
             content=C;
-            // Hit box is 25 by 25 at the cell's screen position, e.g. enemyXcoord[x]=100 gives x
-            // from 100 to 125; x and y must index both arrays.
-            bunnyBox = new BoundingBox(new Vector3(enemyXcoord[(int)x],enemyYcoord[(int)y],0), new Vector3(enemyXcoord[x]+25,enemyYcoord[y]+25,0));
+            // Hit box is the drawn 50 by 50 at the cell's screen position, e.g. enemyXcoord[x]=100
+            // gives x from 100 to 150; x and y must index both arrays.
+            bunnyBox = new BoundingBox(new Vector3(enemyXcoord[(int)x],enemyYcoord[(int)y],0), new Vector3(enemyXcoord[x]+50,enemyYcoord[y]+50,0));
             // Any other type string leaves bunnyType unset until Draw picks a picture.
             switch (type)
             { 

@@ -173,6 +173,18 @@ namespace GameTests
                 Shoot(p, p.Ints("bunnyX")[3], p.Ints("bunnyY")[3]);
                 Assert.Equal(1, p.Ints("bunnyHit")[3]);
                 Assert.Equal(9, p["enemyDisplay"]);
+
+                // An odd array's cells sit half a cell off the bunnies; index x still hits the
+                // bunny in layout column x + (10 - 9) / 2.
+                ResetUntil(p, () => Enumerable.Range(0, 3).All(frame =>
+                {
+                    p.Frame(0, 0, false);
+                    return p.Ints("bunnyX").Take(10).All(column => column > 0 && column < 9);
+                }));
+                Assert.True(p.Dial(SizeX, SizeY, "array_maxX", 9));
+                Assert.True(p.Dial(SizeRowX, SizeY, "array_maxY", 5));
+                Shoot(p, p.Ints("bunnyX")[3], p.Ints("bunnyY")[3]);
+                Assert.Equal(1, p.Ints("bunnyHit")[3]);
             });
         }
 
