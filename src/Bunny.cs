@@ -28,7 +28,7 @@ namespace WindowsGame1
             content=C;
             // Hit box is the drawn 50 by 50 at the cell's screen position, e.g. enemyXcoord[x]=100
             // gives x from 100 to 150; x and y must index both arrays.
-            bunnyBox = new BoundingBox(new Vector3(enemyXcoord[(int)x],enemyYcoord[(int)y],0), new Vector3(enemyXcoord[x]+50,enemyYcoord[y]+50,0));
+            bunnyBox = new BoundingBox(new Vector3(enemyXcoord[x],enemyYcoord[y],0), new Vector3(enemyXcoord[x]+50,enemyYcoord[y]+50,0));
             // Any other type string leaves bunnyType unset until Draw picks a picture.
             switch (type)
             { 
@@ -58,7 +58,7 @@ namespace WindowsGame1
                 bunnyType = content.Load<Texture2D>("bunny2");
 
             // Drawn at 50 by 50 pixels, untinted.
-            sprites.Draw(bunnyType, new Rectangle(enemyXcoord[(int)bunnyX],enemyYcoord[(int)bunnyY], (int)(50),(int)(50)), Color.White);
+            sprites.Draw(bunnyType, new Rectangle(enemyXcoord[bunnyX],enemyYcoord[bunnyY], 50,50), Color.White);
 
         }   
     }

@@ -419,8 +419,8 @@ namespace WindowsGame1
             
             explosion.ApplyModifier(new TimedTriggerController(200));
             
-            explosion.ApplyModifier(new Opacity3Modifier(1, 0.5f, 0, 0, (byte)128));
-            explosion.ApplyModifier(new Color3Modifier(Color.Green.ToVector3(), Color.Brown.ToVector3(), 0.75f, Color.Red.ToVector3(), (byte)128));
+            explosion.ApplyModifier(new Opacity3Modifier(1, 0.5f, 0, 0, 128));
+            explosion.ApplyModifier(new Color3Modifier(Color.Green.ToVector3(), Color.Brown.ToVector3(), 0.75f, Color.Red.ToVector3(), 128));
             explosion.ApplyModifier(new Scale2Modifier(0.9f, 1.5f));
             explosion.ApplyModifier(new ParticleRotationModifier(0.05f));
 
