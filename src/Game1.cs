@@ -144,10 +144,10 @@ namespace WindowsGame1
             Rectangle[,] missRect = new Rectangle[10, 5];
             bool[,] missed = new bool[10, 5];
             int randomX;
-        bool newLine = false;
-        bool newLine2 = false;
-        bool newLine3 = false;
-        bool newLine4 = false;
+        bool sizeXUpPressed = false;
+        bool sizeXDownPressed = false;
+        bool sizeYUpPressed = false;
+        bool sizeYDownPressed = false;
 
         int fireButton1x;
         int fireButton1y;
@@ -162,12 +162,12 @@ namespace WindowsGame1
         int fireButton4y;
 
         int previousSequence;
-        bool newLine5 = false;
-        bool newLine6 = false;
-        bool newLine7 = false;
-        bool newLine8 = false;
-        bool newLine9 = false;
-        bool newLine10 = false;
+        bool fireButton1UpPressed = false;
+        bool fireButton1DownPressed = false;
+        bool fireButton2UpPressed = false;
+        bool fireButton2DownPressed = false;
+        bool firePressed = false;
+        bool resetPressed = false;
  
         Rectangle fireButton1Rect;
         Rectangle fireButton2Rect;
@@ -216,20 +216,20 @@ namespace WindowsGame1
             KeyboardState keyboardState;
 
         //For levels explinations
-            bool newLine11 = false;
-            bool newLine12 = false;
-            bool newLine13 = false;
-            bool newLine14 = false;
-            bool newLine15 = false;
-            bool newLine16 = false;
-            bool newLine17 = false;
-            bool newLine18 = false;
-            bool newLine19 = false;
-            bool newLine20 = false;
-            bool newLine21 = false;
-            bool newLine22 = false;
-            bool newLine23 = false;
-            bool newLine24 = false;
+            bool closePanelPressed = false;
+            bool openPanelPressed = false;
+            bool goOnPressed = false;
+            bool goBackPressed = false;
+            bool level5SetupPending = false;
+            bool fireButton3UpPressed = false;
+            bool fireButton3DownPressed = false;
+            bool fireButton4UpPressed = false;
+            bool fireButton4DownPressed = false;
+            bool loopXmaxUpPressed = false;
+            bool loopXmaxDownPressed = false;
+            bool loopYmaxUpPressed = false;
+            bool loopYmaxDownPressed = false;
+            bool continuePressed = false;
             int loopXmax;
             int loopYmax;
             int level;
@@ -686,13 +686,13 @@ namespace WindowsGame1
                 // The press only arms the flag; the step happens in the frame the button is
                 // released. One click is therefore one step however long it is held. Every dial
                 // and button below uses the same arm-on-press, act-on-release pattern.
-                newLine20 = true;
+                loopXmaxUpPressed = true;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released)
             {
                 //Position
-                if (newLine20)
+                if (loopXmaxUpPressed)
                 {
                     // The loop maximum (c < n) goes up one step per click and is capped at
                     // array_maxX, so a run never goes past the declared array.
@@ -703,7 +703,7 @@ namespace WindowsGame1
                         Sound.Play("TICK");
                         loopXmax--;
                     }
-                    newLine20 = false;
+                    loopXmaxUpPressed = false;
                 }
 
             }
@@ -712,13 +712,13 @@ namespace WindowsGame1
 
             if (mouseBox.Intersects(dialButton2Box2) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
             {
-                newLine21 = true;
+                loopXmaxDownPressed = true;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released)
             {
                 //Position
-                if (newLine21)
+                if (loopXmaxDownPressed)
                 {
                     // Lowering the maximum keeps it at 0 or more and at least one above the start
                     // index. If the increment is now larger than the maximum, it is pulled down by
@@ -741,7 +741,7 @@ namespace WindowsGame1
                         increaseNum--;
                     }
 
-                    newLine21 = false;
+                    loopXmaxDownPressed = false;
                 }
 
             }
@@ -772,13 +772,13 @@ namespace WindowsGame1
 
                 if (mouseBox.Intersects(dial2Box1) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
                 {
-                    newLine22 = true;
+                    loopYmaxUpPressed = true;
                     current_mouse = Mouse.GetState();
                 }
                 else if (current_mouse.LeftButton == ButtonState.Released)
                 {
                     //Position
-                    if (newLine22)
+                    if (loopYmaxUpPressed)
                     {
                         if (movePossible) loopYmax++;
                         if (loopYmax <= array_maxY && loopYmax > 0) Sound.PlayTurn();
@@ -787,20 +787,20 @@ namespace WindowsGame1
                             Sound.Play("TICK");
                             loopYmax--;
                         }
-                        newLine22 = false;
+                        loopYmaxUpPressed = false;
                     }
 
                 }
 
                 if (mouseBox.Intersects(dial2Box2) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
                 {
-                    newLine23 = true;
+                    loopYmaxDownPressed = true;
                     current_mouse = Mouse.GetState();
                 }
                 else if (current_mouse.LeftButton == ButtonState.Released)
                 {
                     //Position
-                    if (newLine23)
+                    if (loopYmaxDownPressed)
                     {
                         if (movePossible) loopYmax--;
                         if (loopYmax < 0)
@@ -823,7 +823,7 @@ namespace WindowsGame1
                             increaseNumY--;
                         }
 
-                        newLine23 = false;
+                        loopYmaxDownPressed = false;
                     }
 
                 }
@@ -831,13 +831,13 @@ namespace WindowsGame1
 
             if (mouseBox.Intersects(fireButton3SliderBox1) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
             {
-                newLine16 = true;
+                fireButton3UpPressed = true;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released)
             {
                 //Position
-                if (newLine16)
+                if (fireButton3UpPressed)
                 {
                     if (movePossible)
                     {
@@ -864,20 +864,20 @@ namespace WindowsGame1
                         loopIndexY--;
                         displayNumY--;
                     }
-                    newLine16 = false;
+                    fireButton3UpPressed = false;
                 }
 
             }
 
             if (mouseBox.Intersects(fireButton3SliderBox2) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
             {
-                newLine17 = true;
+                fireButton3DownPressed = true;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released)
             {
                 //Position
-                if (newLine17)
+                if (fireButton3DownPressed)
                 {
                     if (movePossible)
                     {
@@ -894,19 +894,19 @@ namespace WindowsGame1
                     {
                         Sound.PlayTurn();
                     }
-                    newLine17 = false;
+                    fireButton3DownPressed = false;
                 }
 
             }
 
             if (mouseBox.Intersects(fireButton4SliderBox1) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
             {
-                newLine18 = true;
+                fireButton4UpPressed = true;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released)
             {
-                if (newLine18)
+                if (fireButton4UpPressed)
                 {
                     // The row increment stays below loopYmax through this button and at 1 or more
                     // through the next.
@@ -917,17 +917,17 @@ namespace WindowsGame1
                         Sound.Play("TICK");
                         increaseNumY--;
                     }
-                    newLine18 = false;
+                    fireButton4UpPressed = false;
                 }
             }
             if (mouseBox.Intersects(fireButton4SliderBox2) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
             {
-                newLine19 = true;
+                fireButton4DownPressed = true;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released)
             {
-                if (newLine19)
+                if (fireButton4DownPressed)
                 {
                     if (movePossible) increaseNumY--;
                     if (increaseNumY <= 1)
@@ -936,7 +936,7 @@ namespace WindowsGame1
                         Sound.Play("TICK");
                     }
                     if (increaseNumY < loopYmax && increaseNumY > 0 && increaseNumY > 1) Sound.PlayTurn();
-                    newLine19 = false;
+                    fireButton4DownPressed = false;
                 }
             }
 
@@ -945,13 +945,13 @@ namespace WindowsGame1
 
             if (mouseBox.Intersects(fireButton2SliderBox1) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
             {
-                newLine7 = true;
+                fireButton2UpPressed = true;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released)
             {
                 //Position
-                if (newLine7)
+                if (fireButton2UpPressed)
                 {
                     // Through this button the increment never rises to loopXmax or above, and the
                     // button below keeps it at 1 or more.
@@ -962,20 +962,20 @@ namespace WindowsGame1
                         Sound.Play("TICK");
                         increaseNum--;
                     }
-                    newLine7 = false;
+                    fireButton2UpPressed = false;
                 }
 
             }
 
             if (mouseBox.Intersects(fireButton2SliderBox2) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
             {
-                newLine8 = true;
+                fireButton2DownPressed = true;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released)
             {
                 //Position
-                if (newLine8)
+                if (fireButton2DownPressed)
                 {
                     if (movePossible) increaseNum--;
                     if (increaseNum <= 1)
@@ -984,7 +984,7 @@ namespace WindowsGame1
                         Sound.Play("TICK");
                     }
                     if (increaseNum < loopXmax && increaseNum > 1) Sound.PlayTurn();
-                    newLine8 = false;
+                    fireButton2DownPressed = false;
                 }
 
             }
@@ -992,13 +992,13 @@ namespace WindowsGame1
 
             if (mouseBox.Intersects(fireButton1SliderBox1) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
             {
-                newLine5 = true;
+                fireButton1UpPressed = true;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released)
             {
                 //Position
-                if (newLine5)
+                if (fireButton1UpPressed)
                 {
                     if (movePossible)
                     {
@@ -1020,19 +1020,19 @@ namespace WindowsGame1
                         loopIndex--;
                         displayNum--;
                     }
-                    newLine5 = false;
+                    fireButton1UpPressed = false;
                 }
 
             }
             if (mouseBox.Intersects(fireButton1SliderBox2) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
             {
-                newLine6 = true;
+                fireButton1DownPressed = true;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released)
             {
                 //Position
-                if (newLine6)
+                if (fireButton1DownPressed)
                 {
                     if (movePossible)
                     {
@@ -1046,20 +1046,20 @@ namespace WindowsGame1
                         Sound.Play("TICK");
                     }
                     if (loopIndex <= loopXmax && loopIndex > 0) Sound.PlayTurn();
-                    newLine6 = false;
+                    fireButton1DownPressed = false;
                 }
 
             }
             //Fire!
             if (mouseBox.Intersects(fireOrderBox) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
             {
-                newLine9 = true;
+                firePressed = true;
                 time1 = true;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released)
             {
-                if (newLine9)
+                if (firePressed)
                 {
                  
                     // A run starts only on release, with every bunny inside the array and both
@@ -1073,12 +1073,12 @@ namespace WindowsGame1
                         time1 = true;
                         fireOrdered = true;
                         movePossible = false;
-                        newLine9 = false;
+                        firePressed = false;
                     }
                     if (!allIn) bunnyError = true;
                     if (ammoAvailable <= 0 || loopAmmo == 0) ammoError = true;
                 }
-                newLine9 = false;
+                firePressed = false;
             }
             // While time1 is set, xx and yy follow the start dials, so a run begins on the start
             // cell. The first counted shot clears time1; after that xx and yy advance freely
@@ -1183,7 +1183,7 @@ namespace WindowsGame1
                         
                     }
 
-                    newLine10 = false;
+                    resetPressed = false;
                     time1 = false;
                     ammoAvailable--;
                     time.Stop();
@@ -1220,18 +1220,18 @@ namespace WindowsGame1
 
             if (mouseBox.Intersects(resetBox) && current_mouse.LeftButton == ButtonState.Pressed)
             {
-                newLine10 = true;
+                resetPressed = true;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released)
             {
-                if (newLine10)
+                if (resetPressed)
                 {
                     if (resetRun)
                     {
                         Sound.Play("QUICKCL");
                         resetRun = false;
-                        newLine10 = false;
+                        resetPressed = false;
                         time3.Reset();
 
                     }
@@ -1239,17 +1239,17 @@ namespace WindowsGame1
                     {
                         Sound.Play("QUICKCL");
                         resetRun = true;
-                        newLine10 = false;
+                        resetPressed = false;
                     }
                 }
 
             }
 
-            // One-off setup for the first level 5 set; bunnyDeclare raises newLine15 only on its
+            // One-off setup for the first level 5 set; bunnyDeclare raises level5SetupPending only on its
             // first run. Ammo equals the number of pattern entries. Of two entries on the same
             // cell, the earlier is marked cured (1) and the later strong (2). The cell then shows
             // one bunny that needs two hits, and the ammo covers both. Two loops are allowed.
-            if (newLine15)
+            if (level5SetupPending)
             {
 
                 ammoAvailable = numEnemies;
@@ -1288,7 +1288,7 @@ namespace WindowsGame1
                 }
                 
 
-                newLine15 = false;
+                level5SetupPending = false;
 
 
             }
@@ -1353,38 +1353,38 @@ namespace WindowsGame1
 
             // Two toggles share one hit box. The first arms only while the panel is open and
             // closes it on release; the second arms only while it is closed and opens it. The
-            // release that closes it in the first block finds newLine12 unarmed, so the second
+            // release that closes it in the first block finds openPanelPressed unarmed, so the second
             // block cannot reopen it in the same frame.
             if (mouseBox.Intersects(fireOrderBox) && current_mouse.LeftButton == ButtonState.Pressed && click == true)
             {
-                newLine11 = true;
+                closePanelPressed = true;
                 old = current_mouse;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released && click == true)
             {
                 //Position
-                if (newLine11)
+                if (closePanelPressed)
                 {
                     click = false;
                 }
-                newLine11 = false;
+                closePanelPressed = false;
             }
 
             if (mouseBox.Intersects(fireOrderBox) && current_mouse.LeftButton == ButtonState.Pressed && click == false)
             {
-                newLine12 = true;
+                openPanelPressed = true;
                 old = current_mouse;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released && click == false)
             {
                 //Position
-                if (newLine12)
+                if (openPanelPressed)
                 {
                     click = true;
                 }
-                newLine12 = false;
+                openPanelPressed = false;
             }
                 if (click)
                 {
@@ -1411,33 +1411,33 @@ namespace WindowsGame1
             {
                 // Go On and Go Back count only while the panel is open. Their boxes are the ones
                 // set further down in this method during the previous frame.
-                newLine13 = true;
+                goOnPressed = true;
                 old = current_mouse;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released && click == true)
             {
                 //Position
-                if (newLine13)
+                if (goOnPressed)
                 {
                     Sound.Play("QUICKCL");
                     instructionSequence++;
                     previousSequence++;
                    
                 }
-                newLine13 = false;
+                goOnPressed = false;
             }
 
             if (mouseBox.Intersects(GoBackBox) && current_mouse.LeftButton == ButtonState.Pressed && click == true)
             {
-                newLine14 = true;
+                goBackPressed = true;
                 old = current_mouse;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released && click == true)
             {
                 //Position
-                if (newLine14)
+                if (goBackPressed)
                 {
                     Sound.Play("QUICKCL");
                     instructionSequence--;
@@ -1450,7 +1450,7 @@ namespace WindowsGame1
                     }
                    
                 }
-                newLine14 = false;
+                goBackPressed = false;
             }
 
             Rectangle fireOrderRect = new Rectangle(382, fireRectPosY, 300, 293);
@@ -2114,11 +2114,11 @@ namespace WindowsGame1
 
                     }
                 }
-                // firstRun limits the Draw-side setup (newLine15) to the first level 5 set of the
+                // firstRun limits the Draw-side setup (level5SetupPending) to the first level 5 set of the
                 // session.
                 if (firstRun)
                 {
-                    newLine15 = true;
+                    level5SetupPending = true;
                     firstRun = false;
                 }
                 randomCured = X.Next(stage0enemies + stage1enemies + stage2enemies);
@@ -2176,13 +2176,13 @@ namespace WindowsGame1
 
                 if (mouseBox.Intersects(fireButton2SliderBox1) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
                 {
-                    newLine7 = true;
+                    fireButton2UpPressed = true;
                     current_mouse = Mouse.GetState();
                 }
                 else if (current_mouse.LeftButton == ButtonState.Released)
                 {
                     //Position
-                    if (newLine7)
+                    if (fireButton2UpPressed)
                     {
                         if (movePossible) targetPosY++;
                         if (targetPosY < array_maxY && targetPosY > 0) Sound.PlayTurn();
@@ -2191,7 +2191,7 @@ namespace WindowsGame1
                             Sound.Play("TICK");
                             targetPosY--;
                         }
-                        newLine7 = false;
+                        fireButton2UpPressed = false;
                     }
 
                 }
@@ -2200,13 +2200,13 @@ namespace WindowsGame1
 
                 if (mouseBox.Intersects(fireButton2SliderBox2) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
                 {
-                    newLine8 = true;
+                    fireButton2DownPressed = true;
                     current_mouse = Mouse.GetState();
                 }
                 else if (current_mouse.LeftButton == ButtonState.Released)
                 {
                     //Position
-                    if (newLine8)
+                    if (fireButton2DownPressed)
                     {
                         if (movePossible) targetPosY--;
                         if (targetPosY <= 0)
@@ -2216,20 +2216,20 @@ namespace WindowsGame1
                         }
                         if (targetPosY < array_maxY && targetPosY > 0) Sound.PlayTurn();
                         
-                        newLine8 = false;
+                        fireButton2DownPressed = false;
                     }
 
                 }
             }
             if (mouseBox.Intersects(fireButton1SliderBox1) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
             {
-                newLine5 = true;
+                fireButton1UpPressed = true;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released)
             {
                 //Position
-                if (newLine5)
+                if (fireButton1UpPressed)
                 {
                     if (movePossible) targetPosX++;
                     if (targetPosX < array_maxX && targetPosX > 0) Sound.PlayTurn();
@@ -2238,7 +2238,7 @@ namespace WindowsGame1
                         Sound.Play("TICK");
                         targetPosX--;
                     }
-                    newLine5 = false;
+                    fireButton1UpPressed = false;
                 }
 
             }
@@ -2246,13 +2246,13 @@ namespace WindowsGame1
             
             if (mouseBox.Intersects(fireButton1SliderBox2) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
             {
-                newLine6 = true;
+                fireButton1DownPressed = true;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released)
             {
                 //Position
-                if (newLine6)
+                if (fireButton1DownPressed)
                 {
                     if (movePossible) targetPosX--;
                     if (targetPosX <= 0)
@@ -2261,19 +2261,19 @@ namespace WindowsGame1
                         Sound.Play("TICK");
                     }
                     if (targetPosX < array_maxX && targetPosX > 0) Sound.PlayTurn();
-                    newLine6 = false;
+                    fireButton1DownPressed = false;
                 }
 
             }
 
             if (mouseBox.Intersects(fireOrderBox) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
             {
-                newLine9 = true;
+                firePressed = true;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released)
             {
-                if (newLine9)
+                if (firePressed)
                 {
                     // Ammo is spent when the shot starts. The explosion stays on the target for
                     // 750 ms, then the shot is logged and the dials unlock.
@@ -2284,7 +2284,7 @@ namespace WindowsGame1
                         ammoAvailable--;
                         time.Start();
                         movePossible = false;
-                        newLine9 = false;
+                        firePressed = false;
                     }
                     if (!allIn)
                     {
@@ -2295,30 +2295,30 @@ namespace WindowsGame1
                         ammoError = true;
                     }
                 }
-                newLine9 = false;
+                firePressed = false;
             }
 
           //restart level button
 
             if (mouseBox.Intersects(resetBox) && current_mouse.LeftButton == ButtonState.Pressed)
             {
-                newLine10 = true;
+                resetPressed = true;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released)
             {
-                if (newLine10)
+                if (resetPressed)
                 {
                     if (resetRun)
                     {
                         resetRun = false;
-                        newLine10 = false;
+                        resetPressed = false;
 
                     }
                     else if (!resetRun)
                     {
                         resetRun = true;
-                        newLine10 = false;
+                        resetPressed = false;
                     }
                 }
 
@@ -2371,7 +2371,7 @@ namespace WindowsGame1
                     fireOrdered = false;
                     movePossible = true;
 
-                    newLine10 = false;
+                    resetPressed = false;
                     Logging();
                     time.Stop();
                     time.Reset();
@@ -2550,7 +2550,7 @@ namespace WindowsGame1
             targetPosX = 0;
             targetPosY = 0;
 
-            newLine10 = false;
+            resetPressed = false;
 
            
             time.Stop();
@@ -2652,14 +2652,14 @@ namespace WindowsGame1
 
                 if (mouseBox.Intersects(fireButton1SliderBox1) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
                 {
-                    newLine = true;
+                    sizeXUpPressed = true;
                     
                     current_mouse = Mouse.GetState();
                 }
                 else if (current_mouse.LeftButton == ButtonState.Released && movePossible)
                 {
                     //Position
-                    if (newLine)
+                    if (sizeXUpPressed)
                     {
                        
                         if (movePossible)
@@ -2679,7 +2679,7 @@ namespace WindowsGame1
                             array_maxY++;
                         }
                         Sound.Play("QUICKCL");
-                        newLine = false;
+                        sizeXUpPressed = false;
                         
                     }
 
@@ -2691,19 +2691,19 @@ namespace WindowsGame1
 
                 if (mouseBox.Intersects(fireButton1SliderBox2) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
                 {
-                    newLine2 = true;
+                    sizeXDownPressed = true;
                     current_mouse = Mouse.GetState();
                 }
                 else if (current_mouse.LeftButton == ButtonState.Released && movePossible)
                 {
                     //Position
-                    if (newLine2)
+                    if (sizeXDownPressed)
                     {
                         if (movePossible)
                         {
                             array_maxX--;
                             Sound.Play("QUICKCL");
-                            newLine2 = false;
+                            sizeXDownPressed = false;
 
                         }
 
@@ -2722,13 +2722,13 @@ namespace WindowsGame1
 
                 if (mouseBox.Intersects(fireButton2SliderBox1) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
                 {
-                    newLine3 = true;
+                    sizeYUpPressed = true;
                     current_mouse = Mouse.GetState();
                 }
                 else if (current_mouse.LeftButton == ButtonState.Released && movePossible)
                 {
                     //Position
-                    if (newLine3)
+                    if (sizeYUpPressed)
                     {
                         if (movePossible)
                         {
@@ -2744,7 +2744,7 @@ namespace WindowsGame1
                         {
                             array_maxX++;
                         }
-                        newLine3 = false;
+                        sizeYUpPressed = false;
                     }
                 }
 
@@ -2752,19 +2752,19 @@ namespace WindowsGame1
 
                 if (mouseBox.Intersects(fireButton2SliderBox2) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
                 {
-                    newLine4 = true;
+                    sizeYDownPressed = true;
                     current_mouse = Mouse.GetState();
                 }
                 else if (current_mouse.LeftButton == ButtonState.Released && movePossible)
                 {
                     //Position
-                    if (newLine4)
+                    if (sizeYDownPressed)
                     {
                         if (movePossible)
                         {
                             array_maxY--;
                             Sound.Play("QUICKCL");
-                            newLine4 = false;
+                            sizeYDownPressed = false;
 
                         }
 
@@ -4425,7 +4425,7 @@ namespace WindowsGame1
             targetPosX = 0;
             targetPosY = 0;
            
-            newLine10 = false;
+            resetPressed = false;
             loopXmax = 1;
             loopYmax = 1;
             if (level == 2)
@@ -4493,14 +4493,14 @@ namespace WindowsGame1
 
 
             
-            // Continue acts on release through newLine24; the replay button below acts on press.
+            // Continue acts on release through continuePressed; the replay button below acts on press.
             if (mouseBox.Intersects(actionBox) && current_mouse.LeftButton == ButtonState.Pressed)
             {
-                newLine24 = true;
+                continuePressed = true;
             }
             else if (current_mouse.LeftButton == ButtonState.Released)
             {
-                if (newLine24)
+                if (continuePressed)
                 {
                     tw.WriteLine("Time to complete level (including Score screen): " + levelTime.Elapsed);
                     levelTime.Stop();
@@ -4555,7 +4555,7 @@ namespace WindowsGame1
                     shots = 0;
                    
                 }
-                newLine24 = false;
+                continuePressed = false;
             }
 
             //Used to restart Level from beginning
