@@ -75,11 +75,11 @@ namespace WindowsGame1
         Color textColor = new Color(79, 79, 79, 255);
         
 
-        Stopwatch time = new Stopwatch();
-        Stopwatch time2 = new Stopwatch();
-        Stopwatch time3 = new Stopwatch();
-        Stopwatch time4 = new Stopwatch();
-        Stopwatch time5 = new Stopwatch();
+        Stopwatch shotTime = new Stopwatch();
+        Stopwatch levelStartTime = new Stopwatch();
+        Stopwatch errorTime = new Stopwatch();
+        Stopwatch goOnFlashTime = new Stopwatch();
+        Stopwatch clearedTime = new Stopwatch();
         Stopwatch flashTime = new Stopwatch();
 
         //Resolution
@@ -210,7 +210,7 @@ namespace WindowsGame1
         bool loopFire = false;
         int displayNum = 0;
         int displayNumY = 0;
-        bool time1 = false;
+        bool followStartDials = false;
         
         //For text box
             KeyboardState keyboardState;
@@ -1054,7 +1054,7 @@ namespace WindowsGame1
             if (mouseBox.Intersects(fireOrderBox) && current_mouse.LeftButton == ButtonState.Pressed && movePossible)
             {
                 firePressed = true;
-                time1 = true;
+                followStartDials = true;
                 current_mouse = Mouse.GetState();
             }
             else if (current_mouse.LeftButton == ButtonState.Released)
@@ -1070,7 +1070,7 @@ namespace WindowsGame1
                         xx = loopIndex;
                         yy = loopIndexY;
 
-                        time1 = true;
+                        followStartDials = true;
                         fireOrdered = true;
                         movePossible = false;
                         firePressed = false;
@@ -1080,10 +1080,10 @@ namespace WindowsGame1
                 }
                 firePressed = false;
             }
-            // While time1 is set, xx and yy follow the start dials, so a run begins on the start
-            // cell. The first counted shot clears time1; after that xx and yy advance freely
+            // While followStartDials is set, xx and yy follow the start dials, so a run begins on the start
+            // cell. The first counted shot clears followStartDials; after that xx and yy advance freely
             // during the run.
-            if (time1)
+            if (followStartDials)
             {
 
                 targetPosX = loopIndex;
@@ -1095,7 +1095,7 @@ namespace WindowsGame1
 
             if (fireOrdered)
             {
-                time.Start();
+                shotTime.Start();
                 // The inner loop is done once the column reaches its maximum. It restarts at the
                 // start column and the row advances by its increment, as in a nested for loop.
                 if (xx >= loopXmax)
@@ -1109,7 +1109,7 @@ namespace WindowsGame1
                 if (yy >= loopYmax)
                 {
                     fireOrdered = false;
-                    time1 = true;
+                    followStartDials = true;
                     movePossible = true;
                     xx = loopIndex;
                     yy = loopIndexY;
@@ -1122,7 +1122,7 @@ namespace WindowsGame1
                     // Each shot spends its first 200 ms aimed at (xx, yy): the target and the
                     // explosion sit there, and bunnies under it are hit. Elapsed.Milliseconds is
                     // only the millisecond part of the elapsed time, 0..999.
-                    if (time.Elapsed.Milliseconds < 200)
+                    if (shotTime.Elapsed.Milliseconds < 200)
                 {
                     strongHit = true;
                    
@@ -1136,7 +1136,7 @@ namespace WindowsGame1
                     if(ammoAvailable < 1)
                     {
                         fireOrdered = false;
-                        time1 = true;
+                        followStartDials = true;
                         movePossible = true;
                         xx = loopIndex;
                         yy = loopIndexY;
@@ -1150,7 +1150,7 @@ namespace WindowsGame1
                 // increment. Example on one row with start 1, c < 7, c += 3: shots land on 1 and
                 // 4. The step to 7 wraps the column and moves the row to 1, which meets r < 1. The
                 // run ends after two ammo and one loop.
-                if (time.Elapsed.Milliseconds >= 200)
+                if (shotTime.Elapsed.Milliseconds >= 200)
                 {
                     strongHit = false;
                     Sound.PlayShot();
@@ -1165,7 +1165,7 @@ namespace WindowsGame1
                         strongHit = false;
                      
                         fireOrdered = false;
-                        time1 = true;
+                        followStartDials = true;
                         xx = loopIndex;
                         yy = loopIndexY;
                         // Aims past the last column, outside every grid cell.
@@ -1184,10 +1184,10 @@ namespace WindowsGame1
                     }
 
                     resetPressed = false;
-                    time1 = false;
+                    followStartDials = false;
                     ammoAvailable--;
-                    time.Stop();
-                    time.Reset();
+                    shotTime.Stop();
+                    shotTime.Reset();
                     
                 }
 
@@ -1232,7 +1232,7 @@ namespace WindowsGame1
                         Sound.Play("QUICKCL");
                         resetRun = false;
                         resetPressed = false;
-                        time3.Reset();
+                        errorTime.Reset();
 
                     }
                     else if (!resetRun)
@@ -1273,7 +1273,7 @@ namespace WindowsGame1
                     }
                 }
                 loopAmmo = 2;
-                time3.Reset();
+                errorTime.Reset();
                 imovePossible = true;
                 ammoError = false;
                 tryAgain = false;
@@ -1463,21 +1463,21 @@ namespace WindowsGame1
                 sprites.Draw(goOn, new Vector2(fireOrderRect.Right - goOn.Width, fireOrderRect.Bottom - goOn.Height), Color.White);
                 if (goOnFlash)
                 {
-                    time4.Start();
+                    goOnFlashTime.Start();
                     // While goOnFlash is set, Go On alternates its image every 750 ms on a 1.5 s
                     // cycle.
-                    if (time4.Elapsed.TotalMilliseconds < 750)
+                    if (goOnFlashTime.Elapsed.TotalMilliseconds < 750)
                     {
                         goOn = goOn1;
                     }
-                    if (time4.Elapsed.TotalMilliseconds > 750)
+                    if (goOnFlashTime.Elapsed.TotalMilliseconds > 750)
                     {
                         goOn = goOn2;
                     }
-                    if (time4.Elapsed.TotalMilliseconds > 1500)
+                    if (goOnFlashTime.Elapsed.TotalMilliseconds > 1500)
                     {
-                        time4.Stop();
-                        time4.Reset();
+                        goOnFlashTime.Stop();
+                        goOnFlashTime.Reset();
                     }
                 }
             }
@@ -1547,7 +1547,7 @@ namespace WindowsGame1
                         activityTime.Restart();
                     }
                     sets = 3;
-                    time3.Reset();
+                    errorTime.Reset();
                     resetRun = false;
                 }
 
@@ -1604,7 +1604,7 @@ namespace WindowsGame1
                 }
                 tw.WriteLine("***************************User Reload!***************************");
 
-                time3.Reset();
+                errorTime.Reset();
                 imovePossible = true;
                 ammoError = false;
                 tryAgain = false;
@@ -1670,7 +1670,7 @@ namespace WindowsGame1
 
                         loopAmmo = 2;
                     }
-                    time3.Reset();
+                    errorTime.Reset();
                     imovePossible = true;
                     ammoError = false;
                     tryAgain = false;
@@ -1705,7 +1705,7 @@ namespace WindowsGame1
                     imovePossible = true;
                     bunnyError = false;
                     tryAgainBunny = false;
-                    time3.Reset();
+                    errorTime.Reset();
                 }
             }
             instructions();
@@ -2282,7 +2282,7 @@ namespace WindowsGame1
                         Sound.PlayImplosion();
                         fireOrdered = true;
                         ammoAvailable--;
-                        time.Start();
+                        shotTime.Start();
                         movePossible = false;
                         firePressed = false;
                     }
@@ -2361,20 +2361,20 @@ namespace WindowsGame1
                 
                 // Milliseconds is only the millisecond part of the elapsed time; the stopwatch is
                 // reset when the 750 ms display ends.
-                if (time.Elapsed.Milliseconds < 750)
+                if (shotTime.Elapsed.Milliseconds < 750)
                 {
                     explosion.Position.X = target.X + 15;
                     explosion.Position.Y = target.Y + 15;
                 }
-                if (time.Elapsed.Milliseconds >= 750)
+                if (shotTime.Elapsed.Milliseconds >= 750)
                 {
                     fireOrdered = false;
                     movePossible = true;
 
                     resetPressed = false;
                     Logging();
-                    time.Stop();
-                    time.Reset();
+                    shotTime.Stop();
+                    shotTime.Reset();
                 }
             }
             sprites.Draw(loopButton, loopButtonRect, Color.White);
@@ -2553,8 +2553,8 @@ namespace WindowsGame1
             resetPressed = false;
 
            
-            time.Stop();
-            time.Reset();
+            shotTime.Stop();
+            shotTime.Reset();
 
             for (int i = 0; i < bunnyHit.Length; i++)
             {
@@ -2978,29 +2978,29 @@ namespace WindowsGame1
                 // For the first second after an error the panel is forced open (click) and the
                 // reload button is shown. The stopwatch then stops; the button that clears the
                 // error resets it.
-                time3.Start();
-                if (time3.Elapsed.Seconds < 1)
+                errorTime.Start();
+                if (errorTime.Elapsed.Seconds < 1)
                 {
                     click = true;
                    
                     
                     tryAgain = true;
                 }
-                if (time3.Elapsed.Seconds > 1)
+                if (errorTime.Elapsed.Seconds > 1)
                 {
-                    time3.Stop();
+                    errorTime.Stop();
                 }
             }
             if (resetRun)
             {
-                time3.Start();
-                if (time3.Elapsed.Seconds < 1)
+                errorTime.Start();
+                if (errorTime.Elapsed.Seconds < 1)
                 {
                     click = true;
                 }
-                if (time3.Elapsed.Seconds > 1)
+                if (errorTime.Elapsed.Seconds > 1)
                 {
-                    time3.Stop();
+                    errorTime.Stop();
                 }
             }
             if (!ammoError)
@@ -3009,14 +3009,14 @@ namespace WindowsGame1
             }
             if (bunnyError)
             {
-                time3.Start();
-                if (time3.Elapsed.Seconds < 1)
+                errorTime.Start();
+                if (errorTime.Elapsed.Seconds < 1)
                 {
                     click = true;
                 }
-                if (time3.Elapsed.Seconds > 1)
+                if (errorTime.Elapsed.Seconds > 1)
                 {
-                    time3.Stop();
+                    errorTime.Stop();
                 }
             }
 
@@ -3064,18 +3064,18 @@ namespace WindowsGame1
                 
 
                 if (instructionSequence != 4) text3 = " ";
-                time2.Start();
+                levelStartTime.Start();
                 // For the first second of the level the panel is held open at step 1, so Go On
-                // clicks in that second are undone. time2 is reset only when a new level starts.
-                if (time2.Elapsed.Seconds < 1)
+                // clicks in that second are undone. levelStartTime is reset only when a new level starts.
+                if (levelStartTime.Elapsed.Seconds < 1)
                 {
                     click = true;
                     instructionSequence = 1;
                     previousSequence = 1;
                 }
-                    if (time2.Elapsed.Seconds > 1)
+                    if (levelStartTime.Elapsed.Seconds > 1)
                 {
-                    time2.Stop();
+                    levelStartTime.Stop();
                 }
     
                 
@@ -3204,17 +3204,17 @@ namespace WindowsGame1
             {
                 levelTime.Start();
                 
-                time2.Start();
-                if (time2.Elapsed.Seconds < 1)
+                levelStartTime.Start();
+                if (levelStartTime.Elapsed.Seconds < 1)
                 {
                     click = true;
                     instructionSequence = 1;
                     previousSequence = 1;
                     activityTime.Start();
                 }
-                if (time2.Elapsed.Seconds > 1)
+                if (levelStartTime.Elapsed.Seconds > 1)
                 {
-                    time2.Stop();
+                    levelStartTime.Stop();
                     
                 }
                 text2 = " ";
@@ -3381,17 +3381,17 @@ namespace WindowsGame1
             {
                 levelTime.Start();
                
-                time2.Start();
-                if (time2.Elapsed.Seconds < 1)
+                levelStartTime.Start();
+                if (levelStartTime.Elapsed.Seconds < 1)
                 {
                     click = true;
                     instructionSequence = 1;
                     previousSequence = 1;
                     activityTime.Start();
                 }
-                if (time2.Elapsed.Seconds > 1)
+                if (levelStartTime.Elapsed.Seconds > 1)
                 {
-                    time2.Stop();
+                    levelStartTime.Stop();
                 }
                 text2 = " ";
                 text3 = " ";
@@ -3456,17 +3456,17 @@ namespace WindowsGame1
                 text2 = " ";
                 text3 = " ";
                
-                time2.Start();
-                if (time2.Elapsed.Seconds < 1)
+                levelStartTime.Start();
+                if (levelStartTime.Elapsed.Seconds < 1)
                 {
                     click = true;
                     instructionSequence = 1;
                     previousSequence = 1;
                     activityTime.Start();
                 }
-                if (time2.Elapsed.Seconds > 1)
+                if (levelStartTime.Elapsed.Seconds > 1)
                 {
-                    time2.Stop();
+                    levelStartTime.Stop();
                     
                 }
 
@@ -3549,17 +3549,17 @@ namespace WindowsGame1
                 }
                 
                 
-                time2.Start();
-                if (time2.Elapsed.Seconds < 1)
+                levelStartTime.Start();
+                if (levelStartTime.Elapsed.Seconds < 1)
                 {
                     click = true;
                     instructionSequence = 1;
                     previousSequence = 1;
                     activityTime.Start();
                 }
-                if (time2.Elapsed.Seconds > 1)
+                if (levelStartTime.Elapsed.Seconds > 1)
                 {
-                    time2.Stop();
+                    levelStartTime.Stop();
                 }
 
 
@@ -3924,22 +3924,22 @@ namespace WindowsGame1
                 }
                     loopFire = false;
 
-                // The level is cleared once enemyDisplay reaches 0. time5 holds the result for 2
+                // The level is cleared once enemyDisplay reaches 0. clearedTime holds the result for 2
                 // s, and the cue starts once after the first second (cueHandleLoop). After that
-                // the level-clear screen replaces the field. time5 is stopped but not reset, so
+                // the level-clear screen replaces the field. clearedTime is stopped but not reset, so
                 // its Elapsed stays at 2 s and the screen keeps showing until nextLevelScreen
                 // resets it.
                 if (enemyDisplay == 0)
                 {
-                    time5.Start();
+                    clearedTime.Start();
 
 
-                    if (time5.Elapsed.Seconds < 2)
+                    if (clearedTime.Elapsed.Seconds < 2)
                     {
                         ammoError = false;
 
 
-                        if (time5.Elapsed.Seconds > 0)
+                        if (clearedTime.Elapsed.Seconds > 0)
                         {
                             if (!cueHandleLoop)
                             {
@@ -3953,11 +3953,11 @@ namespace WindowsGame1
 
 
                     }
-                    if (time5.Elapsed.Seconds >= 2)
+                    if (clearedTime.Elapsed.Seconds >= 2)
                     {
                         nextLevelScreen();
                         cueHandleLoop = false;
-                        time5.Stop();
+                        clearedTime.Stop();
                     }
 
 
@@ -3986,13 +3986,13 @@ namespace WindowsGame1
 
              if (enemyDisplay == 0)
                 {
-                    time5.Start();
+                    clearedTime.Start();
 
 
-                    if (time5.Elapsed.Seconds < 2)
+                    if (clearedTime.Elapsed.Seconds < 2)
                      {
                        
-                            if (time5.Elapsed.Seconds > 0)
+                            if (clearedTime.Elapsed.Seconds > 0)
                          {
                             if (!cueHandleLoop)
                             {
@@ -4007,7 +4007,7 @@ namespace WindowsGame1
 
 
                         }
-                       if (time5.Elapsed.Seconds >= 2)
+                       if (clearedTime.Elapsed.Seconds >= 2)
                        {
                      // After each cleared set: a new pattern, a fresh activity timer and a fresh
                      // log header. loopRun counts cleared sets, and 3 ends the level.
@@ -4032,8 +4032,8 @@ namespace WindowsGame1
                         activityTime.Reset();
                         activityTime.Start();
 
-                        time5.Stop();
-                        time5.Reset();
+                        clearedTime.Stop();
+                        clearedTime.Reset();
                         cueHandleLoop = false;
 
                         //Logging user input
@@ -4096,15 +4096,15 @@ namespace WindowsGame1
                 loopFire = false;
                 if (enemyDisplay == 0)
                 {
-                    time5.Start();
+                    clearedTime.Start();
 
 
-                    if (time5.Elapsed.Seconds < 2)
+                    if (clearedTime.Elapsed.Seconds < 2)
                     {
                         ammoError = false;
 
 
-                        if (time5.Elapsed.Seconds > 0)
+                        if (clearedTime.Elapsed.Seconds > 0)
                         {
                             if (!cueHandleLoop)
                             {
@@ -4118,7 +4118,7 @@ namespace WindowsGame1
 
 
                     }
-                    if (time5.Elapsed.Seconds >= 2)
+                    if (clearedTime.Elapsed.Seconds >= 2)
                     {
                         nextLevelScreen();
                         cueHandleLoop = false;
@@ -4139,13 +4139,13 @@ namespace WindowsGame1
                 loopFire = true;
                 if (enemyDisplay == 0)
                 {
-                    time5.Start();
+                    clearedTime.Start();
 
 
-                    if (time5.Elapsed.Seconds < 2)
+                    if (clearedTime.Elapsed.Seconds < 2)
                     {
                       
-                        if (time5.Elapsed.Seconds > 0)
+                        if (clearedTime.Elapsed.Seconds > 0)
                         {
                             if (!cueHandleLoop)
                             {
@@ -4159,15 +4159,15 @@ namespace WindowsGame1
 
 
                     }
-                    if (time5.Elapsed.Seconds >= 2)
+                    if (clearedTime.Elapsed.Seconds >= 2)
                     {
                         click = true;
                         loopReset();
                         bunnyDeclare();
                         loopRun++;
                     
-                        time5.Stop();
-                        time5.Reset();
+                        clearedTime.Stop();
+                        clearedTime.Reset();
                         cueHandleLoop = false;
 
                         activityTime.Stop();
@@ -4211,13 +4211,13 @@ namespace WindowsGame1
                 loopFire = true;
                 if (enemyDisplay == 0)
                 {
-                    time5.Start();
+                    clearedTime.Start();
 
 
-                    if (time5.Elapsed.Seconds < 2)
+                    if (clearedTime.Elapsed.Seconds < 2)
                     {
                         
-                        if (time5.Elapsed.Seconds > 0)
+                        if (clearedTime.Elapsed.Seconds > 0)
                         {
                             if (!cueHandleLoop)
                             {
@@ -4232,15 +4232,15 @@ namespace WindowsGame1
 
 
                     }
-                    if (time5.Elapsed.Seconds >= 2)
+                    if (clearedTime.Elapsed.Seconds >= 2)
                     {
                         loopReset();
                         bunnyDeclare();
                         loopRun++;
                         
-                        time5.Stop();
+                        clearedTime.Stop();
                         cueHandleLoop = false;
-                        time5.Reset();
+                        clearedTime.Reset();
                         activityTime.Stop();
                         activityTime.Reset();
                         activityTime.Start();
@@ -4439,8 +4439,8 @@ namespace WindowsGame1
             displayNumY = loopIndexY;
             increaseNum = 1;
             increaseNumY = 1;
-            time.Stop();
-            time.Reset();
+            shotTime.Stop();
+            shotTime.Reset();
             for (int i = 0; i < bunnyHit.Length; i++)
             {
                 bunnyHit[i] = 0;
@@ -4537,9 +4537,9 @@ namespace WindowsGame1
                     movePossible = true;
                     targetPosX = 0;
                     targetPosY = 0;
-                    // Resetting time2 reopens the first-second window in which the level's
+                    // Resetting levelStartTime reopens the first-second window in which the level's
                     // instructions return to step 1 with the panel open.
-                    time2.Reset();
+                    levelStartTime.Reset();
                     numResets = 0;
                     // Both buttons add this level's points and cures to the running totals.
                     totalPoints += points;
@@ -4548,7 +4548,7 @@ namespace WindowsGame1
                     {
                         bunnyHit[i] = 0;
                     }
-                    time5.Reset();
+                    clearedTime.Reset();
                     cueHandleLoop = false;
                     initialWrite = false;
                     sets = 3;
@@ -4586,7 +4586,7 @@ namespace WindowsGame1
                 totalEenemies += enemiesCured;
 
                 bunnyDeclare();
-                time5.Reset();
+                clearedTime.Reset();
                 cueHandleLoop = false;
 
                 tw.WriteLine("*******************USER RE-PLAYED LEVEL*****************");
