@@ -195,7 +195,7 @@ namespace WindowsGame1
         BoundingBox GoOnBox;
         BoundingBox GoBackBox;
 
-        bool click = false;
+        bool panelOpen = false;
         bool allIn = false;
         bool bunnyError = false;
         bool ammoError = false;
@@ -1355,38 +1355,38 @@ namespace WindowsGame1
             // closes it on release; the second arms only while it is closed and opens it. The
             // release that closes it in the first block finds openPanelPressed unarmed, so the second
             // block cannot reopen it in the same frame.
-            if (mouseBox.Intersects(fireOrderBox) && current_mouse.LeftButton == ButtonState.Pressed && click == true)
+            if (mouseBox.Intersects(fireOrderBox) && current_mouse.LeftButton == ButtonState.Pressed && panelOpen == true)
             {
                 closePanelPressed = true;
                 old = current_mouse;
                 current_mouse = Mouse.GetState();
             }
-            else if (current_mouse.LeftButton == ButtonState.Released && click == true)
+            else if (current_mouse.LeftButton == ButtonState.Released && panelOpen == true)
             {
                 //Position
                 if (closePanelPressed)
                 {
-                    click = false;
+                    panelOpen = false;
                 }
                 closePanelPressed = false;
             }
 
-            if (mouseBox.Intersects(fireOrderBox) && current_mouse.LeftButton == ButtonState.Pressed && click == false)
+            if (mouseBox.Intersects(fireOrderBox) && current_mouse.LeftButton == ButtonState.Pressed && panelOpen == false)
             {
                 openPanelPressed = true;
                 old = current_mouse;
                 current_mouse = Mouse.GetState();
             }
-            else if (current_mouse.LeftButton == ButtonState.Released && click == false)
+            else if (current_mouse.LeftButton == ButtonState.Released && panelOpen == false)
             {
                 //Position
                 if (openPanelPressed)
                 {
-                    click = true;
+                    panelOpen = true;
                 }
                 openPanelPressed = false;
             }
-                if (click)
+                if (panelOpen)
                 {
 
                     // The panel slides 6 px per frame (lineSpeed + 5) between y 410 and about 120.
@@ -1398,7 +1398,7 @@ namespace WindowsGame1
                     }
 
                 }
-		if(!click)
+		if(!panelOpen)
                 {
                     if (fireRectPosY < minFRectPosY)
                     {
@@ -1407,7 +1407,7 @@ namespace WindowsGame1
                 }
 
             //for instructionSequence keeping track, and fireRectPosY limits
-            if (mouseBox.Intersects(GoOnBox) && current_mouse.LeftButton == ButtonState.Pressed && click == true)
+            if (mouseBox.Intersects(GoOnBox) && current_mouse.LeftButton == ButtonState.Pressed && panelOpen == true)
             {
                 // Go On and Go Back count only while the panel is open. Their boxes are the ones
                 // set further down in this method during the previous frame.
@@ -1415,7 +1415,7 @@ namespace WindowsGame1
                 old = current_mouse;
                 current_mouse = Mouse.GetState();
             }
-            else if (current_mouse.LeftButton == ButtonState.Released && click == true)
+            else if (current_mouse.LeftButton == ButtonState.Released && panelOpen == true)
             {
                 //Position
                 if (goOnPressed)
@@ -1428,13 +1428,13 @@ namespace WindowsGame1
                 goOnPressed = false;
             }
 
-            if (mouseBox.Intersects(GoBackBox) && current_mouse.LeftButton == ButtonState.Pressed && click == true)
+            if (mouseBox.Intersects(GoBackBox) && current_mouse.LeftButton == ButtonState.Pressed && panelOpen == true)
             {
                 goBackPressed = true;
                 old = current_mouse;
                 current_mouse = Mouse.GetState();
             }
-            else if (current_mouse.LeftButton == ButtonState.Released && click == true)
+            else if (current_mouse.LeftButton == ButtonState.Released && panelOpen == true)
             {
                 //Position
                 if (goBackPressed)
@@ -1520,7 +1520,7 @@ namespace WindowsGame1
                 // Reset acts on press and clears resetRun at once, so holding the button does not
                 // repeat it. It builds a new bunny set; on loop levels loopRun returns to 0, so
                 // play restarts at set 1 of 3.
-                if (mouseBox.Intersects(resetButtonBox) && current_mouse.LeftButton == ButtonState.Pressed && click)
+                if (mouseBox.Intersects(resetButtonBox) && current_mouse.LeftButton == ButtonState.Pressed && panelOpen)
                 {
                     
                     fireOrdered = false;
@@ -1551,7 +1551,7 @@ namespace WindowsGame1
                     resetRun = false;
                 }
 
-            if (mouseBox.Intersects(reloadButtonBox) && current_mouse.LeftButton == ButtonState.Pressed && click)
+            if (mouseBox.Intersects(reloadButtonBox) && current_mouse.LeftButton == ButtonState.Pressed && panelOpen)
             {
                 // Reload keeps the bunnies, refills shots to numEnemies, clears hits and miss
                 // marks, and counts against the score through numResets. On level 5 the strong
@@ -1628,7 +1628,7 @@ namespace WindowsGame1
                 BoundingBox existingButtonBox = new BoundingBox(new Vector3(464, fireRectPosY + 240, 0), new Vector3(564, fireRectPosY + 275, 0));
 
                 imovePossible = false;
-                if (mouseBox.Intersects(existingButtonBox) && current_mouse.LeftButton == ButtonState.Pressed && click)
+                if (mouseBox.Intersects(existingButtonBox) && current_mouse.LeftButton == ButtonState.Pressed && panelOpen)
                 {
 
                     // Same refill as the reset menu's Reload, shown after running out of ammo.
@@ -2810,12 +2810,12 @@ namespace WindowsGame1
 
 
         /// <summary>
-        /// Blinking hint arrows, drawn only while the panel is open (click). They all share
+        /// Blinking hint arrows, drawn only while the panel is open (panelOpen). They all share
         /// flashTime: one size for 0..500 ms, the other for 500..1000 ms, then the timer restarts.
         /// </summary>
         private void instructionarrows()
         {
-            if (instructionArrow && click)
+            if (instructionArrow && panelOpen)
             {
 
                 if (!allIn)
@@ -2865,7 +2865,7 @@ namespace WindowsGame1
 
                 }
             }
-            if (instructionArrow2 && click)
+            if (instructionArrow2 && panelOpen)
             {
                 Rectangle arrow1 = new Rectangle(fireButton1x + 105, fireButton3y - 5, 20, 40);
                 Rectangle arrow2 = new Rectangle(fireButton1x + 105, fireButton3y - 20, 30, 50);
@@ -2886,7 +2886,7 @@ namespace WindowsGame1
 
             }
 
-            if (instructionArrow3 && click)
+            if (instructionArrow3 && panelOpen)
             {
                 Rectangle arrow1 = new Rectangle(fireButton1x + 10, fireButton3y - 5, 20, 40);
                 Rectangle arrow2 = new Rectangle(fireButton1x + 10, fireButton3y - 20, 30, 50);
@@ -2911,7 +2911,7 @@ namespace WindowsGame1
 
             }
 
-            if (instructionArrow4 && click)
+            if (instructionArrow4 && panelOpen)
             {
 
                 Rectangle arrow1 = new Rectangle(220, 480, 60, 30);
@@ -2932,7 +2932,7 @@ namespace WindowsGame1
                     flashTime.Reset();
                 }
             }
-            if (instructionArrow5 && click)
+            if (instructionArrow5 && panelOpen)
             {
 
                 Rectangle arrow1 = new Rectangle(600, fireRectPosY + 80, 60, 80);
@@ -2975,13 +2975,13 @@ namespace WindowsGame1
             }
             if (ammoError)
             {
-                // For the first second after an error the panel is forced open (click) and the
+                // For the first second after an error the panel is forced open (panelOpen) and the
                 // reload button is shown. The stopwatch then stops; the button that clears the
                 // error resets it.
                 errorTime.Start();
                 if (errorTime.Elapsed.Seconds < 1)
                 {
-                    click = true;
+                    panelOpen = true;
                    
                     
                     tryAgain = true;
@@ -2996,7 +2996,7 @@ namespace WindowsGame1
                 errorTime.Start();
                 if (errorTime.Elapsed.Seconds < 1)
                 {
-                    click = true;
+                    panelOpen = true;
                 }
                 if (errorTime.Elapsed.Seconds > 1)
                 {
@@ -3012,7 +3012,7 @@ namespace WindowsGame1
                 errorTime.Start();
                 if (errorTime.Elapsed.Seconds < 1)
                 {
-                    click = true;
+                    panelOpen = true;
                 }
                 if (errorTime.Elapsed.Seconds > 1)
                 {
@@ -3069,7 +3069,7 @@ namespace WindowsGame1
                 // clicks in that second are undone. levelStartTime is reset only when a new level starts.
                 if (levelStartTime.Elapsed.Seconds < 1)
                 {
-                    click = true;
+                    panelOpen = true;
                     instructionSequence = 1;
                     previousSequence = 1;
                 }
@@ -3089,7 +3089,7 @@ namespace WindowsGame1
                    text = "  Welcome to Bunny Arrayser!  \nSoldier, there has been an \noutbreak of mutant bunnies all \nover America!  You have been \ntasked with curing these poor \ncreatures.  At your disposal is\nthe Bunny Arrayser, a very\nadvanced and sophisticated\nartillery machine. \n";
                    imovePossible = false;
                    goOnFlash = true;
-                   click = true;
+                   panelOpen = true;
 
                    instructionArrow = false;
                    instructionArrow4 = false;
@@ -3100,7 +3100,7 @@ namespace WindowsGame1
                     GoOnVisible = true;
                     GoBackVisible = true;
                     text = "To use the Bunny Arrayser,\nhowever, requires a knowledge\nof how to use arrays.\n  Arrays are a group elements \nof the same type that can be \naccessed using an identifier.  \n  Think about arrays like a row \nof mailboxes. The street name \nis like the array name, and the \naddress is like the identifier.";
-                    click = true;
+                    panelOpen = true;
                     instructionArrow = false;
                     imovePossible = false;
                    
@@ -3111,7 +3111,7 @@ namespace WindowsGame1
                     GoOnVisible = true;
                     GoBackVisible = true;
                     text = "The Bunny Arrayser cannon \nuses an array of type 'int.' \n1 is an order to fire, and \n0 is an order to hold fire.\n  In C++, and on this cannon, \narrays are declared by giving \na type (int, float, string, etc.), \na name, and then enclosing the \narray size in square brackets[]. ";
-                    click = true;
+                    panelOpen = true;
                     instructionArrow = false;
                     imovePossible = false;
                    
@@ -3144,7 +3144,7 @@ namespace WindowsGame1
                         imovePossible = false;
                         goOnFlash = true;
                     }
-                    click = true;
+                    panelOpen = true;
                 }
                 else if (instructionSequence == 5)
                 {
@@ -3154,7 +3154,7 @@ namespace WindowsGame1
                     goOnFlash = false;
                     instructionArrow = true;
                     imovePossible = true;
-                    click = true;
+                    panelOpen = true;
                     goOn = goOn1;
                     instructionArrow4 = false;
                     
@@ -3207,7 +3207,7 @@ namespace WindowsGame1
                 levelStartTime.Start();
                 if (levelStartTime.Elapsed.Seconds < 1)
                 {
-                    click = true;
+                    panelOpen = true;
                     instructionSequence = 1;
                     previousSequence = 1;
                     activityTime.Start();
@@ -3237,7 +3237,7 @@ namespace WindowsGame1
                     instructionArrow2 = false;
                     instructionArrow3 = false;
                     imovePossible = false;
-                    click = true;
+                    panelOpen = true;
                     goOnFlash = true;
                     instructionArrow4 = false;
 
@@ -3251,7 +3251,7 @@ namespace WindowsGame1
                     GoBackVisible = true;
                     instructionArrow4 = true;
                     imovePossible = false;
-                    click = true;
+                    panelOpen = true;
                     goOnFlash = true;
                     
                     text =  "Note: You need to start \nkeeping an eye on your \nammunition!  We are often \nsupplied with only enough for \none shot per bunny, so be \ncareful!  'Ammo' is the total \nnumber of shots you can take,\nand 'Loops' is the number \nof loops you can currently run.";
@@ -3264,7 +3264,7 @@ namespace WindowsGame1
                     
                     imovePossible = false;
                     goOnFlash = true;
-                    click = true;
+                    panelOpen = true;
                     instructionArrow4 = false;
                     
                     text =  "You should have some \nknowledge of loops, but we'll \nreview just to be sure!  \n'for loops' start by setting an \ninitial start value. Here, it is 'c.'  \nThen, the value is incremented \nby a given number (shown by \n'c += ?') until it reaches the \nmaximum ('c < ?'). ";
@@ -3278,7 +3278,7 @@ namespace WindowsGame1
                     imovePossible = false;
                     goOnFlash = true;
                     instructionArrow4 = false;
-                    click = true;
+                    panelOpen = true;
                     text =  "The starting position of the\nloop is given first.\nThis is the initial point where \nthe loop fire will begin. \nNext is the maximum.  This \nis the value at which the loop \nwill stop. Notice that this loop\nuses '<' and not '<=', so the\nloop will stop at '9' if \nthe maximum is set to 'c < 10.'";
                 }
                 else if (instructionSequence == 5)
@@ -3288,7 +3288,7 @@ namespace WindowsGame1
                     instructionArrow2 = false;
                     instructionArrow3 = false;
                     imovePossible = false;
-                    click = true; 
+                    panelOpen = true; 
                     goOnFlash = true;
                     text = "Incrementing the index \ndetermines how much the \nvalue will increase for each \nrun of the loop. \nFor example, incrementing 'c' \nby 2 (setting 'c += 2') \nwill hit every other element\nin the array.\n'c += 3' will hit every third,\nand so on.";
 
@@ -3299,7 +3299,7 @@ namespace WindowsGame1
 
                     GoBackVisible = true;
                     
-                    click = true;
+                    panelOpen = true;
                     text = "These values are all \ndependent upon each other,\nso changing one may allow \nyou to change the others.";
                     text3 = "\n\n\n\n\nStart by setting the maximum\nvalue to an appropriate \nnumber. ";
                     instructionArrow2 = true;
@@ -3384,7 +3384,7 @@ namespace WindowsGame1
                 levelStartTime.Start();
                 if (levelStartTime.Elapsed.Seconds < 1)
                 {
-                    click = true;
+                    panelOpen = true;
                     instructionSequence = 1;
                     previousSequence = 1;
                     activityTime.Start();
@@ -3459,7 +3459,7 @@ namespace WindowsGame1
                 levelStartTime.Start();
                 if (levelStartTime.Elapsed.Seconds < 1)
                 {
-                    click = true;
+                    panelOpen = true;
                     instructionSequence = 1;
                     previousSequence = 1;
                     activityTime.Start();
@@ -3552,7 +3552,7 @@ namespace WindowsGame1
                 levelStartTime.Start();
                 if (levelStartTime.Elapsed.Seconds < 1)
                 {
-                    click = true;
+                    panelOpen = true;
                     instructionSequence = 1;
                     previousSequence = 1;
                     activityTime.Start();
@@ -3566,7 +3566,7 @@ namespace WindowsGame1
                 if (instructionSequence == 1)
                 {
                     imovePossible = false;
-                    click = true;
+                    panelOpen = true;
                     GoOnVisible = true;
                     goOnFlash = true;
 
@@ -4161,7 +4161,7 @@ namespace WindowsGame1
                     }
                     if (clearedTime.Elapsed.Seconds >= 2)
                     {
-                        click = true;
+                        panelOpen = true;
                         loopReset();
                         bunnyDeclare();
                         loopRun++;

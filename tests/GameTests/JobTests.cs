@@ -288,10 +288,10 @@ namespace GameTests
                 Assert.Equal(first, p.Text);
 
                 p.Click(600, 430);
-                Assert.False(p.Is("click"));
+                Assert.False(p.Is("panelOpen"));
                 Assert.True(p.WaitFor(() => p["fireRectPosY"] >= 413, 3000));
                 p.Click(600, 430);
-                Assert.True(p.Is("click"));
+                Assert.True(p.Is("panelOpen"));
                 p.OpenPanel();
             });
         }
