@@ -258,7 +258,7 @@ namespace WindowsGame1
 
        //Cured
             int enemiesCured;
-            int totalEenemies;
+            int totalEnemies;
             int points;
             int totalPoints;
             int randomCured;
@@ -272,8 +272,8 @@ namespace WindowsGame1
             
 
 
-            int xx = 0;
-            int yy = 0;
+            int loopX = 0;
+            int loopY = 0;
             bool strongHit = false;
             int loopRun = 0;
             bool goOnFlash = false;
@@ -1067,8 +1067,8 @@ namespace WindowsGame1
                     // panel to the error text.
                     if (allIn && ammoAvailable > 0 && loopAmmo > 0)
                     {
-                        xx = loopIndex;
-                        yy = loopIndexY;
+                        loopX = loopIndex;
+                        loopY = loopIndexY;
 
                         followStartDials = true;
                         fireOrdered = true;
@@ -1080,16 +1080,16 @@ namespace WindowsGame1
                 }
                 firePressed = false;
             }
-            // While followStartDials is set, xx and yy follow the start dials, so a run begins on the start
-            // cell. The first counted shot clears followStartDials; after that xx and yy advance freely
-            // during the run.
+            // While followStartDials is set, loopX and loopY follow the start dials, so a run
+            // begins on the start cell. The first counted shot clears followStartDials; after
+            // that loopX and loopY advance freely during the run.
             if (followStartDials)
             {
 
                 targetPosX = loopIndex;
                 targetPosY = loopIndexY;
-                xx = loopIndex;
-                yy = loopIndexY;
+                loopX = loopIndex;
+                loopY = loopIndexY;
 
             }
 
@@ -1098,36 +1098,36 @@ namespace WindowsGame1
                 shotTime.Start();
                 // The inner loop is done once the column reaches its maximum. It restarts at the
                 // start column and the row advances by its increment, as in a nested for loop.
-                if (xx >= loopXmax)
+                if (loopX >= loopXmax)
                 {
-                    xx = loopIndex;
-                    yy += increaseNumY;
+                    loopX = loopIndex;
+                    loopY += increaseNumY;
                 }
 
                 // When the row reaches its maximum the run is over. The dials unlock, the labels
                 // return to the start indices and one loop is used up.
-                if (yy >= loopYmax)
+                if (loopY >= loopYmax)
                 {
                     fireOrdered = false;
                     followStartDials = true;
                     movePossible = true;
-                    xx = loopIndex;
-                    yy = loopIndexY;
+                    loopX = loopIndex;
+                    loopY = loopIndexY;
                     targetPosX = 0;
                     targetPosY = 0;
                     displayNum = loopIndex;
                     displayNumY = loopIndexY;
                     loopAmmo--;
                 }
-                    // Each shot spends its first 200 ms aimed at (xx, yy): the target and the
+                    // Each shot spends its first 200 ms aimed at (loopX, loopY): the target and the
                     // explosion sit there, and bunnies under it are hit. Elapsed.Milliseconds is
                     // only the millisecond part of the elapsed time, 0..999.
                     if (shotTime.Elapsed.Milliseconds < 200)
                 {
                     strongHit = true;
                    
-                    targetPosX = xx;
-                    targetPosY = yy;
+                    targetPosX = loopX;
+                    targetPosY = loopY;
                     explosion.Position.X = target.X + 15;
                     explosion.Position.Y = target.Y + 15;
                    
@@ -1138,8 +1138,8 @@ namespace WindowsGame1
                         fireOrdered = false;
                         followStartDials = true;
                         movePossible = true;
-                        xx = loopIndex;
-                        yy = loopIndexY;
+                        loopX = loopIndex;
+                        loopY = loopIndexY;
                         targetPosX = 0;
                         targetPosY = 0;
                         displayNum = loopIndex;
@@ -1155,19 +1155,19 @@ namespace WindowsGame1
                     strongHit = false;
                     Sound.PlayShot();
                     movePossible = false;
-                    xx += increaseNum;
+                    loopX += increaseNum;
 
-                    // An increment of 0 would never move xx or yy, so these cases end the run at
+                    // An increment of 0 would never move loopX or loopY, so these cases end the run at
                     // once. Because && binds tighter than ||, this reads: (no row step and the
                     // column finished) or (both steps zero).
-                    if (increaseNumY == 0 && xx >= loopXmax ||increaseNum ==0 && increaseNumY ==0)
+                    if (increaseNumY == 0 && loopX >= loopXmax ||increaseNum ==0 && increaseNumY ==0)
                     {
                         strongHit = false;
                      
                         fireOrdered = false;
                         followStartDials = true;
-                        xx = loopIndex;
-                        yy = loopIndexY;
+                        loopX = loopIndex;
+                        loopY = loopIndexY;
                         // Aims past the last column, outside every grid cell.
                         targetPosX = array_maxX;
                         targetPosY = array_maxY;
@@ -1179,7 +1179,7 @@ namespace WindowsGame1
                     if (increaseNum == 0)
                     {
                         strongHit = false;
-                        yy += increaseNumY;
+                        loopY += increaseNumY;
                         
                     }
 
@@ -4346,7 +4346,7 @@ namespace WindowsGame1
 
             sprites.DrawString(end_font, "Bunnies Who Were Happier Being Evil: " + Convert.ToString(randomCured), new Vector2(25, 410), Color.Black);
             sprites.DrawString(end_font, "Total Points: " + (points+totalPoints), new Vector2(25, 500), Color.Black);
-            sprites.DrawString(end_font, "Total Enemies Cured: " + (enemiesCured+totalEenemies), new Vector2(25, 540), Color.Black);
+            sprites.DrawString(end_font, "Total Enemies Cured: " + (enemiesCured+totalEnemies), new Vector2(25, 540), Color.Black);
             //end game reset button
             if (mouseBox.Intersects(actionBox) && current_mouse.LeftButton == ButtonState.Pressed)
             {
@@ -4370,7 +4370,7 @@ namespace WindowsGame1
                 stage2enemies = 0;
                 numResets = 0;
                 totalPoints += points;
-                totalEenemies += enemiesCured;
+                totalEnemies += enemiesCured;
 
                 loopReset();
                 bunnyDeclare();
@@ -4489,7 +4489,7 @@ namespace WindowsGame1
 
             sprites.DrawString(end_font, "Bunnies Who Were Happier Being Evil: " + Convert.ToString(randomCured), new Vector2(25, 410), Color.Black);
             sprites.DrawString(end_font, "Total Points: " + (points + totalPoints), new Vector2(25, 500), Color.Black);
-            sprites.DrawString(end_font, "Total Enemies Cured: " + (enemiesCured + totalEenemies), new Vector2(25, 540), Color.Black);
+            sprites.DrawString(end_font, "Total Enemies Cured: " + (enemiesCured + totalEnemies), new Vector2(25, 540), Color.Black);
 
 
             
@@ -4543,7 +4543,7 @@ namespace WindowsGame1
                     numResets = 0;
                     // Both buttons add this level's points and cures to the running totals.
                     totalPoints += points;
-                    totalEenemies += enemiesCured;
+                    totalEnemies += enemiesCured;
                     for (int i = 0; i < bunnyHit.Length; i++)
                     {
                         bunnyHit[i] = 0;
@@ -4583,7 +4583,7 @@ namespace WindowsGame1
                 stage2enemies = 0;
                 numResets = 0;
                 totalPoints += points;
-                totalEenemies += enemiesCured;
+                totalEnemies += enemiesCured;
 
                 bunnyDeclare();
                 clearedTime.Reset();
